@@ -204,7 +204,7 @@ public class GenerateFiles : MonoBehaviour {
 
 	private float lastClick_fileItem;
 	private byte fileItem_clickCount;
-	private int fileItem_clickIntex;
+	private int fileItem_clickIntex = -1;
 
 	private bool introsplash = true;
 	private bool introsplashbutton;
