@@ -188,10 +188,11 @@ static class Program
 	// A script's exception is printed and the loop goes on, as in the engine.
 	static void Llamar(MonoBehaviour b, string metodo)
 	{
-		if (Metodo(b, metodo) == null || !b)
+		MethodInfo m = Metodo(b, metodo);
+		if (m == null || !b)
 			return;
 		try {
-			Metodo(b, metodo).Invoke(b, null);
+			m.Invoke(b, null);
 		} catch (TargetInvocationException e) {
 			Console.WriteLine("Exception: " + e.InnerException);
 		}

@@ -119,11 +119,17 @@ public class ViewerTests
 		}
 	}
 
+	static Viewer GridOfExtension()
+	{
+		Viewer v = new Viewer(Viewer.Folder("a.txt", "b.txt", "c.pdf"));
+		v.Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\n" + Grid + "\nclick 300 600");
+		return v;
+	}
+
 	[Fact]
 	public void Hover_ShowsTheCubesValuesAndHighlightsItAndTheAxisItsProperty()
 	{
-		using (Viewer v = new Viewer(Viewer.Folder("a.txt", "b.txt", "c.pdf"))) {
-			v.Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\n" + Grid + "\nclick 300 600");
+		using (Viewer v = GridOfExtension()) {
 			string pantalla = v.Screen("point id_Extension:.txt%Qty:2");
 			Assert.Contains("Label 325 620 120 70 Extension :\\n\\n\\nQty :", pantalla);
 			Assert.Contains("Label 435 620 80 70 .txt\\n\\n\\n2", pantalla);
@@ -196,8 +202,7 @@ public class ViewerTests
 	[Fact]
 	public void Navigation_DragTurnsRightDragPansWheelZoomsShiftClickWarpsCtrlClickReturns()
 	{
-		using (Viewer v = new Viewer(Viewer.Folder("a.txt", "b.txt", "c.pdf"))) {
-			v.Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\n" + Grid + "\nclick 300 600");
+		using (Viewer v = GridOfExtension()) {
 			string inicio = Camera(v);
 			Assert.Equal("camera (0.00, 0.00, 8.47) looks at (0.00, 0.00, 0.00)", inicio);
 			v.Run("drag 10 0");
