@@ -147,36 +147,38 @@ static class Program
 		Console.WriteLine(go.name + "\t" + go.transform.position + "\t" + go.transform.localScale + "\t" + go.renderer.material.name + "\t" + (go.renderer.enabled ? "visible" : "hidden") + "\t" + go.tag);
 	}
 
-	// The object of that name in the scene; none for an empty name.
-	static GameObject Buscar(string nombre)
+	// Every object of the scene: the roots and all their children.
+	static List<GameObject> Escena()
 	{
+		List<GameObject> lista = new List<GameObject>();
 		Stack<Transform> pila = new Stack<Transform>();
 		foreach (GameObject raiz in raices)
 			pila.Push(raiz.transform);
 		while (pila.Count > 0) {
 			Transform t = pila.Pop();
-			if (t.gameObject.name == nombre && nombre != string.Empty)
-				return t.gameObject;
+			lista.Add(t.gameObject);
 			foreach (Transform hijo in t.hijos)
 				pila.Push(hijo);
 		}
+		return lista;
+	}
+
+	// The object of that name in the scene; none for an empty name.
+	static GameObject Buscar(string nombre)
+	{
+		foreach (GameObject go in Escena())
+			if (go.name == nombre && nombre != string.Empty)
+				return go;
 		return null;
 	}
 
 	static List<MonoBehaviour> Comportamientos()
 	{
 		List<MonoBehaviour> lista = new List<MonoBehaviour>();
-		Stack<Transform> pila = new Stack<Transform>();
-		foreach (GameObject raiz in raices)
-			pila.Push(raiz.transform);
-		while (pila.Count > 0) {
-			Transform t = pila.Pop();
-			foreach (Component c in t.gameObject.componentes)
+		foreach (GameObject go in Escena())
+			foreach (Component c in go.componentes)
 				if (c is MonoBehaviour)
 					lista.Add((MonoBehaviour)c);
-			foreach (Transform hijo in t.hijos)
-				pila.Push(hijo);
-		}
 		return lista;
 	}
 
