@@ -214,22 +214,24 @@ static class Program
 	{
 		DateTime inicio = DateTime.Now;
 		Time.time += 0.02f;
-		foreach (MonoBehaviour b in Comportamientos())
+		List<MonoBehaviour> comportamientos = Comportamientos();
+		foreach (MonoBehaviour b in comportamientos)
 			Llamar(b, "Update");
 		foreach (EventType tipo in eventos)
-			OnGUI(tipo);
-		pantalla = OnGUI(EventType.Repaint);
+			OnGUI(tipo, comportamientos);
+		pantalla = OnGUI(EventType.Repaint, comportamientos);
 		Input.Limpiar();
 		TimeSpan resto = TimeSpan.FromMilliseconds(20) - (DateTime.Now - inicio);
 		if (resto > TimeSpan.Zero)
 			Thread.Sleep(resto);
 	}
 
-	// GUI.changed is cleared before each call; returns what the calls recorded.
-	static List<GUI.Control> OnGUI(EventType tipo)
+	// GUI.changed is cleared before each call; returns what the calls recorded. Destroyed behaviours
+	// are skipped (Llamar).
+	static List<GUI.Control> OnGUI(EventType tipo, List<MonoBehaviour> comportamientos)
 	{
 		List<GUI.Control> dibujado = new List<GUI.Control>();
-		foreach (MonoBehaviour b in Comportamientos()) {
+		foreach (MonoBehaviour b in comportamientos) {
 			if (Metodo(b, "OnGUI") == null)
 				continue;
 			Event e = new Event();
