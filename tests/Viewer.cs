@@ -78,7 +78,7 @@ sealed class Viewer : IDisposable
 	// Closes the splash and lists the files of the cube of that extension, X = Extension.
 	public string OpenList(string cubo)
 	{
-		Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\npress IxleRia It\nframes 2\nclick 300 600\npoint " + cubo);
+		Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\nclick 971 140\nframes 2\nclick 300 600\npoint " + cubo);
 		return Screen("click 300 600\npoint");
 	}
 
