@@ -15,6 +15,8 @@ using Xunit;
 sealed class Viewer : IDisposable
 {
 	public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+	// The grid button, by its place (Draw 934 130 75 20), then the frames that build the grid.
+	public const string Grid = "click 971 140\nframes 2";
 	readonly Process proceso;
 	readonly BlockingCollection<string> lineas = new BlockingCollection<string>();
 
@@ -78,7 +80,7 @@ sealed class Viewer : IDisposable
 	// Closes the splash and lists the files of the cube of that extension, X = Extension.
 	public string OpenList(string cubo)
 	{
-		Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\nclick 971 140\nframes 2\nclick 300 600\npoint " + cubo);
+		Run("frames 5\nclick 512 380\npress Choose a property\npress Extension\n" + Grid + "\nclick 300 600\npoint " + cubo);
 		return Screen("click 300 600\npoint");
 	}
 

@@ -8,7 +8,7 @@ using Xunit;
 public class ViewerTests
 {
 	const string Cross = "click 991 222";
-	const string Grid = "click 971 140\nframes 2";
+	const string Grid = Viewer.Grid;
 
 	static string Camera(Viewer v)
 	{
