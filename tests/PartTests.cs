@@ -65,6 +65,22 @@ public class PartTests
 	}
 
 	[Fact]
+	public void FileHelper_FilteredGridAcceptsAValueOnlyOnTheAxisThatAllowsIt()
+	{
+		string carpeta = Viewer.Folder("a.txt", "b.txt");
+		File.SetLastWriteTime(Path.Combine(carpeta, "a.txt"), new DateTime(2019, 6, 1));
+		File.SetLastWriteTime(Path.Combine(carpeta, "b.txt"), new DateTime(2020, 6, 1));
+		File.SetLastAccessTime(Path.Combine(carpeta, "a.txt"), new DateTime(2020, 6, 1));
+		File.SetLastAccessTime(Path.Combine(carpeta, "b.txt"), new DateTime(2020, 6, 1));
+		List<Ext>[] listas = { new List<Ext> { new Ext("2019"), new Ext("2020") }, new List<Ext> { new Ext("2020") }, new List<Ext>() };
+		List<string>[] filtro = { new List<string> { "2019" }, new List<string> { "2020" }, new List<string>() };
+		int[,,] matriz;
+		string[,,][] valores;
+		Assert.Equal(1, FileHelper.GetFilesRecursive4(carpeta, new[] { "Year Modification", "Year Saved", "" }, listas, filtro, out matriz, out valores));
+		Assert.Equal(new[] { "2019", "2020", "" }, valores[0, 0, 0]);
+	}
+
+	[Fact]
 	public void ComboBox_CaptionOpensAndClosesTheListAndAnItemIsChosenOnlyWhileOpen()
 	{
 		ComboBox combo = new ComboBox();

@@ -435,21 +435,20 @@ static class FileHelper
                 lens[i] = 1;
         }
 
-        // The allowed values of all three axes are joined into one string such as ";.txt;2019;"
-        // and looked up as ";value;", so a value allowed on one axis is also accepted on any other
-        // axis.
-        string valores_dra = ";";
+        // The allowed values of each axis are joined into one string such as ";.txt;.log;" and
+        // looked up as ";value;", so a value is accepted only on the axis that allows it.
+        string[] valores_dra = { ";", ";", ";" };
         foreach (var tmptxt in filtro[0])
         {
-            valores_dra = valores_dra + tmptxt + ";";
+            valores_dra[0] = valores_dra[0] + tmptxt + ";";
         }
         foreach (var tmptxt in filtro[1])
         {
-            valores_dra = valores_dra + tmptxt + ";";
+            valores_dra[1] = valores_dra[1] + tmptxt + ";";
         }
         foreach (var tmptxt in filtro[2])
         {
-            valores_dra = valores_dra + tmptxt + ";";
+            valores_dra[2] = valores_dra[2] + tmptxt + ";";
         }
 
         matriz = new int[lens[0], lens[1], lens[2]];
@@ -493,7 +492,7 @@ static class FileHelper
                         // A value that passes the check is still looked up in eje_list[j]; if it
                         // is absent there, the index is negative and the file is not counted
                         // below.
-                        if (valores_dra.IndexOf(";" + filter[j] + ";") < 0 && filtro[j].Count > 0)
+                        if (valores_dra[j].IndexOf(";" + filter[j] + ";") < 0 && filtro[j].Count > 0)
                             idx[j] = -1;
                         else
                             idx[j] = eje_list[j].BinarySearch(new Ext(filter[j]));
@@ -733,9 +732,9 @@ static class FileHelper
                     if (enFalso2 == 0)
                     {
                         files.Add(f.Name);
-                        // Count is taken after the add, so folders are kept only for the first
-                        // CantidadRutas - 1 matches (99).
-                        if (files.Count < CantidadRutas)
+                        // Count is taken after the add, so folders are kept for the first
+                        // CantidadRutas matches (100).
+                        if (files.Count <= CantidadRutas)
                             dirs.Add(f.Directory.ToString());
                     }
 

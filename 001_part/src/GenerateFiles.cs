@@ -637,6 +637,7 @@ public class GenerateFiles : MonoBehaviour {
 
 			myProcess.Start();
 			myProcess.BeginOutputReadLine();
+			myProcess.BeginErrorReadLine();
 		}
 		GUI.Box(new Rect(0, 15, 500, 30), "", estilo_directory);
 		dirscroll = GUI.BeginScrollView(new Rect(0, 15, 500, 30), dirscroll, new Rect(0, 0, 5000, 10));
@@ -1227,6 +1228,7 @@ public class GenerateFiles : MonoBehaviour {
 			
 			myProcess.Start();
 			myProcess.BeginOutputReadLine();
+			myProcess.BeginErrorReadLine();
 			
 			mailingProcess = -1;
 		}
@@ -1716,12 +1718,12 @@ public class GenerateFiles : MonoBehaviour {
 						tamanyo = 1f;
 						file = Instantiate(prefab_empty, new Vector3(-(sep*arr[0]/2f)+(i*sep) + (sep/2f), -(sep*arr[2]/2f) + (k*sep) + (sep/2f), -(sep*arr[1]/2f) + (j*sep) + (sep/2f)), Quaternion.identity) as GameObject;
 						file.transform.localScale = new Vector3(tamanyo, tamanyo, tamanyo);
-						file.name = "id_" + axisFilters[0][filt_act[0]].text+":"+tablaf[0][i].nombre;
+						file.name = "id_" + axisFilters[0][filt_act[0]].text+":"+((axisFilters[0][filt_act[0]].text=="Size")?tablaf[0][i].nombre.Substring(1):tablaf[0][i].nombre);
 						if (axisFilters[1][filt_act[1]].Val>0) {
-							file.name = file.name + "%"+axisFilters[1][filt_act[1]].text+":"+tablaf[1][j].nombre;
+							file.name = file.name + "%"+axisFilters[1][filt_act[1]].text+":"+((axisFilters[1][filt_act[1]].text=="Size")?tablaf[1][j].nombre.Substring(1):tablaf[1][j].nombre);
 						}
 						if (axisFilters[2][filt_act[2]].Val>0) {
-							file.name = file.name + "%"+axisFilters[2][filt_act[2]].text+":"+tablaf[2][k].nombre;
+							file.name = file.name + "%"+axisFilters[2][filt_act[2]].text+":"+((axisFilters[2][filt_act[2]].text=="Size")?tablaf[2][k].nombre.Substring(1):tablaf[2][k].nombre);
 						}
 						file.name = file.name + "%Qty:0";
 						file.transform.parent = la_base.transform;
@@ -1933,6 +1935,8 @@ public class GenerateFiles : MonoBehaviour {
 	
 	protected void MandarMailError(object sender, System.Diagnostics.DataReceivedEventArgs args)
 	{
+		// The end of the error stream arrives as a null line, which is no error.
+		if (args.Data == null) return;
 		MessageDialogs.Alert.Show("An error has ocurred: "+args.Data);
 		sendingMail=false;
 	}
@@ -1964,6 +1968,8 @@ public class GenerateFiles : MonoBehaviour {
 	
 	protected void FolderDialogError(object sender, System.Diagnostics.DataReceivedEventArgs args)
 	{
+		// The end of the error stream arrives as a null line, which is no error.
+		if (args.Data == null) return;
 		MessageDialogs.Alert.Show("An error has ocurred: "+args.Data);
 	}
 	
@@ -2095,7 +2101,7 @@ public class GenerateFiles : MonoBehaviour {
 		case EventType.MouseUp:
 			if (GUIUtility.hotControl == controlID)
 				GUIUtility.hotControl = 0;
-			if (isHover) {
+			if (isHover && isClickedDown) {
 				if (bounds.Contains(Event.current.mousePosition)) {
 					return true;
 				}
