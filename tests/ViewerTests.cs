@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The jobs of the viewer (001_part) through the example, as the README starts it.
+// The jobs of the viewer (Assembly-CSharp) through the example, as the README starts it.
 public class ViewerTests
 {
 	const string Cross = "click 991 222";
