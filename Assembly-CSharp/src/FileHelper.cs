@@ -437,18 +437,18 @@ static class FileHelper
 
         // The allowed values of each axis are joined into one string such as ";.txt;.log;" and
         // looked up as ";value;", so a value is accepted only on the axis that allows it.
-        string[] valores_dra = { ";", ";", ";" };
+        string[] valores_permitidos = { ";", ";", ";" };
         foreach (var tmptxt in filtro[0])
         {
-            valores_dra[0] = valores_dra[0] + tmptxt + ";";
+            valores_permitidos[0] = valores_permitidos[0] + tmptxt + ";";
         }
         foreach (var tmptxt in filtro[1])
         {
-            valores_dra[1] = valores_dra[1] + tmptxt + ";";
+            valores_permitidos[1] = valores_permitidos[1] + tmptxt + ";";
         }
         foreach (var tmptxt in filtro[2])
         {
-            valores_dra[2] = valores_dra[2] + tmptxt + ";";
+            valores_permitidos[2] = valores_permitidos[2] + tmptxt + ";";
         }
 
         matriz = new int[lens[0], lens[1], lens[2]];
@@ -492,7 +492,7 @@ static class FileHelper
                         // A value that passes the check is still looked up in eje_list[j]; if it
                         // is absent there, the index is negative and the file is not counted
                         // below.
-                        if (valores_dra[j].IndexOf(";" + filter[j] + ";") < 0 && filtro[j].Count > 0)
+                        if (valores_permitidos[j].IndexOf(";" + filter[j] + ";") < 0 && filtro[j].Count > 0)
                             idx[j] = -1;
                         else
                             idx[j] = eje_list[j].BinarySearch(new Ext(filter[j]));
@@ -575,7 +575,7 @@ static class FileHelper
 
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int hghg = 0;
+        int saltar = 0;
 
         while (stack.Count > 0)
         {
@@ -626,17 +626,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    hghg = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (hghg < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                hghg = 0;
+                                saltar = 0;
                         }
                     }
-                    if (hghg < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -689,7 +689,7 @@ static class FileHelper
 
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int hghg = 0;
+        int saltar = 0;
 
         while (stack.Count > 0)
         {
@@ -741,17 +741,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    hghg = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (hghg < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                hghg = 0;
+                                saltar = 0;
                         }
                     }
-                    if (hghg < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -823,7 +823,7 @@ static class FileHelper
 
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int hghg = 0;
+        int saltar = 0;
 
 
         while (stack.Count > 0)
@@ -877,17 +877,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    hghg = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (hghg < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                hghg = 0;
+                                saltar = 0;
                         }
                     }
-                    if (hghg < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -947,7 +947,7 @@ static class FileHelper
 
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int hghg = 0;
+        int saltar = 0;
         archivo_address = string.Empty;
         while (stack.Count > 0)
         {
@@ -995,17 +995,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    hghg = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (hghg < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                hghg = 0;
+                                saltar = 0;
                         }
                     }
-                    if (hghg < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
