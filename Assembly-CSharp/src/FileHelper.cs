@@ -332,8 +332,7 @@ static class FileHelper
             string dir = stack.Pop();
             try
             {
-                string[] par_files = Directory.GetFiles(dir, "*.*");
-                foreach (string file in par_files)
+                foreach (string file in Directory.GetFiles(dir, "*.*"))
                 {
                     FileInfo f = new FileInfo(file);
                     for (byte j = 0; j < ajs; j++)
@@ -538,8 +537,7 @@ static class FileHelper
         // separated by '%', and the value is the text between the first and second ':'; for
         // "label:.txt%label:2019" the values are ".txt" and "2019". This parsing is outside the
         // try, so a part without ':' throws out of this method.
-        string resp = s.Substring(2);
-        string[] quest = resp.Split('%');
+        string[] quest = s.Substring(2).Split('%');
         int ejs = 0;
         for (int i = 0; i < 3; i++)
         {
@@ -652,8 +650,7 @@ static class FileHelper
     /// </summary>
     public static int GetFileList2(string b, string[] ejes, string s, out List<string> files, out List<string> dirs)
     {
-        string resp = s.Substring(2);
-        string[] quest = resp.Split('%');
+        string[] quest = s.Substring(2).Split('%');
         int ejs = 0;
         for (int i = 0; i < 3; i++)
         {
@@ -772,8 +769,7 @@ static class FileHelper
     /// </summary>
     public static int GetFileList3(string b, string[] ejes, string s, out List<string> files)
     {
-        string resp = s.Substring(2);
-        string[] quest = resp.Split('%');
+        string[] quest = s.Substring(2).Split('%');
         int ejs = 0;
         for (int i = 0; i < 3; i++)
         {
@@ -912,8 +908,7 @@ static class FileHelper
     /// </summary>
     public static int SearchForFile(string b, string[] ejes, string s, string name, out string archivo_address)
     {
-        string resp = s.Substring(2);
-        string[] quest = resp.Split('%');
+        string[] quest = s.Substring(2).Split('%');
         int ejs = 0;
         for (int i = 0; i < 3; i++)
         {

@@ -272,10 +272,10 @@ public class GenerateFiles : MonoBehaviour {
 		if (parameter.Length >= 2) {
 			Dir = parameter[1];
 			if (Dir == "-openfile") {
-				Dir = @""+Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)+@"";
+				Dir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 			}
 			if (Dir == "-projectpath") {
-				Dir = @""+Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)+@"";
+				Dir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 			}
 			// The Windows argument parser turns a quoted path ending in a backslash, such as
 			// "D:\", into D:" with a trailing quote. Every quote is turned back into a backslash
@@ -284,7 +284,7 @@ public class GenerateFiles : MonoBehaviour {
 				Dir = Dir.Replace("\"", "\\");
 			}
 		} else {
-			Dir = @""+Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments)+@"";
+			Dir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 		}
 
 		search = -1;
@@ -557,7 +557,7 @@ public class GenerateFiles : MonoBehaviour {
 								Selected_File.renderer.material = basic;
 							}
 							Selected_File = hit.collider.gameObject;
-							FileHelper.GetFileList3(@""+Dir, ejesDeBusqueda, hit.collider.name, out archivos);
+							FileHelper.GetFileList3(Dir, ejesDeBusqueda, hit.collider.name, out archivos);
 							clicked_cube=hit.collider.name;
 							viendo_lista = true;
 						}
@@ -1025,7 +1025,7 @@ public class GenerateFiles : MonoBehaviour {
 									System.Diagnostics.Process.Start(Regex.Split(archivos[fileItem_clickIntex], ";:;")[1]+@"\"+Regex.Split(archivos[fileItem_clickIntex], ";:;")[0]);
 								} else {
 									string dir;
-									FileHelper.SearchForFile(@""+Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[fileItem_clickIntex], ";:;")[0], out dir);
+									FileHelper.SearchForFile(Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[fileItem_clickIntex], ";:;")[0], out dir);
 									System.Diagnostics.Process.Start(dir+@"\"+Regex.Split(archivos[fileItem_clickIntex], ";:;")[0]);
 								}
 								break;
@@ -1064,7 +1064,7 @@ public class GenerateFiles : MonoBehaviour {
 					System.Diagnostics.Process.Start (Regex.Split (archivos [submenu_selected], ";:;") [1] + @"\" + Regex.Split (archivos [submenu_selected], ";:;") [0]);
 				} else {
 					string dirOpen;
-					FileHelper.SearchForFile (@"" + Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out dirOpen);
+					FileHelper.SearchForFile (Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out dirOpen);
 					System.Diagnostics.Process.Start (dirOpen + @"\" + Regex.Split (archivos [submenu_selected], ";:;") [0]);
 				}
 				submenu_arch_act = false;
@@ -1075,7 +1075,7 @@ public class GenerateFiles : MonoBehaviour {
 				if (filename [1] != " ") {
 					direccion = filename [1] + @"\" + filename [0];
 				} else {
-					FileHelper.SearchForFile (@"" + Dir, ejesDeBusqueda, clicked_cube, filename [0], out direccion);
+					FileHelper.SearchForFile (Dir, ejesDeBusqueda, clicked_cube, filename [0], out direccion);
 					direccion = direccion + @"\" + filename [0];
 				}
 				// The path is wrapped in quotes so that spaces in it reach the save dialog as a
@@ -1099,7 +1099,7 @@ public class GenerateFiles : MonoBehaviour {
 				if (Regex.Split (archivos [submenu_selected], ";:;") [1] != " ") {
 					direccion=Regex.Split(archivos[submenu_selected], ";:;")[1]+@"\"+Regex.Split(archivos[submenu_selected], ";:;")[0];
 				} else {
-					FileHelper.SearchForFile(@""+Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[submenu_selected], ";:;")[0], out direccion);
+					FileHelper.SearchForFile(Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[submenu_selected], ";:;")[0], out direccion);
 					direccion = direccion + @"\" + Regex.Split(archivos[submenu_selected], ";:;")[0];
 				}
 				submenu_arch_act=false;
@@ -1113,7 +1113,7 @@ public class GenerateFiles : MonoBehaviour {
 				if (Regex.Split (archivos [submenu_selected], ";:;") [1] != " ") {
 					direccion=Regex.Split(archivos[submenu_selected], ";:;")[1]+@"\"+Regex.Split(archivos[submenu_selected], ";:;")[0];
 				} else {
-					FileHelper.SearchForFile (@"" + Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out direccion);
+					FileHelper.SearchForFile (Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out direccion);
 					direccion = direccion + @"\" + Regex.Split (archivos [submenu_selected], ";:;") [0];
 				}
 				show_mail=true;
@@ -1129,7 +1129,7 @@ public class GenerateFiles : MonoBehaviour {
 					f = new System.IO.FileInfo (Regex.Split (archivos [submenu_selected], ";:;") [1] + @"\" + Regex.Split (archivos [submenu_selected], ";:;") [0]);
 				} else {
 					string dir;
-					FileHelper.SearchForFile (@"" + Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out dir);
+					FileHelper.SearchForFile (Dir, ejesDeBusqueda, clicked_cube, Regex.Split (archivos [submenu_selected], ";:;") [0], out dir);
 					f = new System.IO.FileInfo (dir + @"\" + Regex.Split (archivos [submenu_selected], ";:;") [0]);
 				}
 				SetPropertyString(f);
@@ -1408,8 +1408,7 @@ public class GenerateFiles : MonoBehaviour {
 	/// files.
 	/// </summary>
 	private void FirstGeneration() {
-		List <string> archivos;
-		archivos = FileHelper.GetFilesRecursive(@""+Dir, out tabla_ext, out tabla_nombre, out tabla_tamanyo, out tabla_fecha_creacion, out tabla_fecha_edicion, out tabla_fecha_ultacc, out tabla_duenyo, out max_files);
+		FileHelper.GetFilesRecursive(Dir, out tabla_ext, out tabla_nombre, out tabla_tamanyo, out tabla_fecha_creacion, out tabla_fecha_edicion, out tabla_fecha_ultacc, out tabla_duenyo, out max_files);
 		file = Instantiate(max_files > 0 ? prefab_file : prefab_empty, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
 		file.transform.localScale = new Vector3(8f, 8f, 8f);
 		file.name = "FIRST_Qty:"+max_files;
@@ -1653,8 +1652,7 @@ public class GenerateFiles : MonoBehaviour {
 			}
 		}
 		
-		int total_files=FileHelper.GetFilesRecursive3(@""+Dir, ejesDeBusqueda, tablaf, out Cantidad, out Nombres);
-		max_showing_files = total_files;
+		max_showing_files = FileHelper.GetFilesRecursive3(Dir, ejesDeBusqueda, tablaf, out Cantidad, out Nombres);
 		llave_max_files=1;
 		int[] arr = new int[3];
 
@@ -1956,7 +1954,7 @@ public class GenerateFiles : MonoBehaviour {
 				// IndexOf finds the first colon, so a drive colon inside the path stays intact.
 				// "path:C:\x" gives C:\x.
 				Dir = lineOutput.Substring(lineOutput.IndexOf(":")+1);
-				List<string> files = FileHelper.GetFilesRecursive (@"" + Dir, out tabla_ext, out tabla_nombre, out tabla_tamanyo, out tabla_fecha_creacion, out tabla_fecha_edicion, out tabla_fecha_ultacc, out tabla_duenyo, out max_files);
+				FileHelper.GetFilesRecursive (Dir, out tabla_ext, out tabla_nombre, out tabla_tamanyo, out tabla_fecha_creacion, out tabla_fecha_edicion, out tabla_fecha_ultacc, out tabla_duenyo, out max_files);
 				filt_act[0] = 0;
 				forceReset = true;
 			} else if (lineOutput.StartsWith("error")){

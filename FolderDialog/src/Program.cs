@@ -47,8 +47,7 @@ namespace FolderDialog
             }
             catch(Exception e)
             {
-                string message = e.Message;
-                Console.Write("error:" + message);
+                Console.Write("error:" + e.Message);
                 // Failures use exit code 1 with an "error:" prefix.
                 Environment.Exit(1);
             }

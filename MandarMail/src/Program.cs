@@ -28,8 +28,7 @@ namespace MandarMail
             }
             catch(Exception e)
             {
-                string message = e.Message;
-                Console.Write("error:" + message);
+                Console.Write("error:" + e.Message);
                 Environment.Exit(1);
             }
 

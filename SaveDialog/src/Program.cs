@@ -35,8 +35,7 @@ namespace SaveDialog
             }
             catch(Exception e)
             {
-                string message = e.Message;
-                Console.Write("error:" + message);
+                Console.Write("error:" + e.Message);
                 Environment.Exit(1);
             }
 
