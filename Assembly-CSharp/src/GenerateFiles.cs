@@ -1694,7 +1694,7 @@ public class GenerateFiles : MonoBehaviour {
 						// With the defaults, a max of 100 and a count of 50, it is 0.4 + 1.8 × 0.5
 						// = 1.3. This branch only runs when a count is above 0, so max_files is at
 						// least 1 and the division is defined.
-						tamanyo = ((max_rad - min_rad)/(float)max_files * (float)Cantidad[i,j,k]);
+						tamanyo = (max_rad - min_rad)/max_files * Cantidad[i,j,k];
 						tamanyo+=min_rad;
 						file.transform.localScale = new Vector3(tamanyo, tamanyo, tamanyo);
 						// The name encodes the tooltip and the lookup key: "id_<prop>:<value>",
@@ -1742,7 +1742,7 @@ public class GenerateFiles : MonoBehaviour {
 		_AX = arr[0] * sep;
 		_AY = arr[2] * sep;
 
-		_dOff = (float)arr[1] * sep / 2f;
+		_dOff = arr[1] * sep / 2f;
 		DistantiateCamera(max, bounds, arr);
 		
 		// caja is the half-extent box used in Update to slow the camera. Every side is raised to
@@ -1795,8 +1795,8 @@ public class GenerateFiles : MonoBehaviour {
 		
 		// With _W = 921, total_ajustado_2 is 23, so dist = dims[0] × 52 / 23 + dims[1] × sep / 2.
 		// That is about 2.26 units per X cell plus half the depth.
-		float dist = (float)dims[0]*52/total_ajustado_2 + (float)dims[1]*sep/2;
-		float dist2 = (float)dims[2]*57/total_ajustado_3 + (float)dims[1]*sep/2;
+		float dist = (float)dims[0]*52/total_ajustado_2 + dims[1]*sep/2;
+		float dist2 = (float)dims[2]*57/total_ajustado_3 + dims[1]*sep/2;
 		cam.transform.position = new Vector3(0, 0, dist > dist2 ? dist : dist2 );
 		
 		camScript.setPos(cam.transform.position);
