@@ -64,7 +64,7 @@ static class FileHelper
         tabla_facc = new List<Ext>();
         tabla_fcre = new List<Ext>();
         tabla_fed = new List<Ext>();
-        int enFalso2 = 0;
+        int saltar = 0;
         // The walk uses an explicit stack rather than recursion, so deep trees cannot overflow the
         // call stack.
         stack.Push(b);
@@ -129,10 +129,10 @@ static class FileHelper
                 // subfolder of this folder.
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    enFalso2 = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (enFalso2 < 0)
+                        if (saltar < 0)
                         {
                             // Backslashes become '*' and the result must equal an entry exactly,
                             // case included, so only these folders directly under C: are skipped;
@@ -140,10 +140,10 @@ static class FileHelper
                             // skipped folder's whole subtree is never pushed.
                             aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                enFalso2 = 0;
+                                saltar = 0;
                         }
                     }
-                    if (enFalso2 < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -172,7 +172,7 @@ static class FileHelper
         enFalso[8] = "C:*Documents and Settings";
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int enFalso2 = 0;
+        int saltar = 0;
         int[] lens = new int[3];
         int ejs = 0;
         // Named axes must come first in ejes, because the file loop only classifies axes 0 to
@@ -245,17 +245,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    enFalso2 = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (enFalso2 < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                enFalso2 = 0;
+                                saltar = 0;
                         }
                     }
-                    if (enFalso2 < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -285,7 +285,7 @@ static class FileHelper
 
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int enFalso2 = 0;
+        int saltar = 0;
         int[] lens = new int[3];
         int ejs = 0;
         for (int i = 0; i < 3; i++)
@@ -381,17 +381,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    enFalso2 = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (enFalso2 < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                enFalso2 = 0;
+                                saltar = 0;
                         }
                     }
-                    if (enFalso2 < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }
@@ -420,7 +420,7 @@ static class FileHelper
         enFalso[8] = "C:*Documents and Settings";
         Stack<string> stack = new Stack<string>();
         stack.Push(b);
-        int enFalso2 = 0;
+        int saltar = 0;
         int[] lens = new int[3];
         int ejs = 0;
         for (int i = 0; i < 3; i++)
@@ -508,17 +508,17 @@ static class FileHelper
                 }
                 foreach (string dn in Directory.GetDirectories(dir))
                 {
-                    enFalso2 = -1;
+                    saltar = -1;
                     for (int j = 0; j < enFalso.Length; j++)
                     {
-                        if (enFalso2 < 0)
+                        if (saltar < 0)
                         {
                             string aux = dn.Replace('\x5c', '*');
                             if (enFalso[j] == aux)
-                                enFalso2 = 0;
+                                saltar = 0;
                         }
                     }
-                    if (enFalso2 < 0)
+                    if (saltar < 0)
                         stack.Push(dn);
                 }
             }

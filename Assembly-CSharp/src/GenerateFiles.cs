@@ -204,7 +204,7 @@ public class GenerateFiles : MonoBehaviour {
 
 	private float lastClick_fileItem;
 	private byte fileItem_clickCount;
-	private int fileItem_clickIntex = -1;
+	private int fileItem_clickIndex = -1;
 
 	private bool introsplash = true;
 	private bool introsplashbutton;
@@ -1003,12 +1003,12 @@ public class GenerateFiles : MonoBehaviour {
 									// double click. The pending click is only resolved after 0.3 s
 									// with no further click, so the second click must come within
 									// that window.
-									if (i==fileItem_clickIntex) {
+									if (i==fileItem_clickIndex) {
 										fileItem_clickCount=2;
 									} else {
 										fileItem_clickCount=1;
 									}
-									fileItem_clickIntex=i;
+									fileItem_clickIndex=i;
 									lastClick_fileItem=Time.time;
 								}
 							}
@@ -1021,16 +1021,16 @@ public class GenerateFiles : MonoBehaviour {
 								// A list entry has the form "name;:;folder". A folder of " " means
 								// the folder was not recorded, so the file is looked up again
 								// under Dir using the axes and the clicked cube.
-								if (Regex.Split(archivos[fileItem_clickIntex], ";:;")[1] != " ") {
-									System.Diagnostics.Process.Start(Regex.Split(archivos[fileItem_clickIntex], ";:;")[1]+@"\"+Regex.Split(archivos[fileItem_clickIntex], ";:;")[0]);
+								if (Regex.Split(archivos[fileItem_clickIndex], ";:;")[1] != " ") {
+									System.Diagnostics.Process.Start(Regex.Split(archivos[fileItem_clickIndex], ";:;")[1]+@"\"+Regex.Split(archivos[fileItem_clickIndex], ";:;")[0]);
 								} else {
 									string dir;
-									FileHelper.SearchForFile(Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[fileItem_clickIntex], ";:;")[0], out dir);
-									System.Diagnostics.Process.Start(dir+@"\"+Regex.Split(archivos[fileItem_clickIntex], ";:;")[0]);
+									FileHelper.SearchForFile(Dir, ejesDeBusqueda, clicked_cube, Regex.Split(archivos[fileItem_clickIndex], ";:;")[0], out dir);
+									System.Diagnostics.Process.Start(dir+@"\"+Regex.Split(archivos[fileItem_clickIndex], ";:;")[0]);
 								}
 								break;
 							}
-							fileItem_clickIntex=-1;
+							fileItem_clickIndex=-1;
 							fileItem_clickCount=0;
 						}
 					}
