@@ -555,7 +555,7 @@ static class FileHelper
         if (ejs > 2)
             valores[2] = quest[2].Split(':')[1];
 
-        int enFalso2 = 0;
+        int descartar = 0;
         string[] no_orden = new string[3];
         no_orden[0] = string.Empty;
         no_orden[1] = string.Empty;
@@ -606,17 +606,17 @@ static class FileHelper
                         }
                     }
 
-                    enFalso2 = 0;
+                    descartar = 0;
                     // A file matches only if every named axis equals the requested value exactly,
                     // case included, so size values in s must carry the digit prefix, such as
                     // "2megaByte".
                     for (int j = 0; j < ejs; j++)
                     {
                         if (no_orden[j] != valores[j])
-                            enFalso2 = -1;
+                            descartar = -1;
                     }
 
-                    if (enFalso2 == 0)
+                    if (descartar == 0)
                     {
                         files.Add(f.Name);
                     }
@@ -668,7 +668,7 @@ static class FileHelper
         if (ejs > 2)
             valores[2] = quest[2].Split(':')[1];
 
-        int enFalso2 = 0;
+        int descartar = 0;
         string[] no_orden = new string[3];
         no_orden[0] = string.Empty;
         no_orden[1] = string.Empty;
@@ -719,14 +719,14 @@ static class FileHelper
                         }
                     }
 
-                    enFalso2 = 0;
+                    descartar = 0;
                     for (int j = 0; j < ejs; j++)
                     {
                         if (no_orden[j] != valores[j])
-                            enFalso2 = -1;
+                            descartar = -1;
                     }
 
-                    if (enFalso2 == 0)
+                    if (descartar == 0)
                     {
                         files.Add(f.Name);
                         // Count is taken after the add, so folders are kept for the first
@@ -801,7 +801,7 @@ static class FileHelper
             }
         }
 
-        int enFalso2 = 0;
+        int descartar = 0;
         string[] no_orden = new string[3];
         no_orden[0] = string.Empty;
         no_orden[1] = string.Empty;
@@ -853,14 +853,14 @@ static class FileHelper
                         }
                     }
 
-                    enFalso2 = 0;
+                    descartar = 0;
                     for (int j = 0; j < ejs; j++)
                     {
                         if (no_orden[j] != valores[j])
-                            enFalso2 = -1;
+                            descartar = -1;
                     }
 
-                    if (enFalso2 == 0)
+                    if (descartar == 0)
                     {
                         // Count is taken before the add, so the first CantidadRutas matches (100)
                         // carry their folder, and later ones end in ";:; " with a trailing space.
@@ -924,7 +924,7 @@ static class FileHelper
         if (ejs > 2)
             valores[2] = quest[2].Split(':')[1];
 
-        int enFalso2 = 0;
+        int descartar = 0;
         string[] no_orden = new string[3];
         no_orden[0] = string.Empty;
         no_orden[1] = string.Empty;
@@ -975,14 +975,14 @@ static class FileHelper
                         }
                     }
 
-                    enFalso2 = 0;
+                    descartar = 0;
                     for (int j = 0; j < ejs; j++)
                     {
                         if (no_orden[j] != valores[j])
-                            enFalso2 = -1;
+                            descartar = -1;
                     }
 
-                    if (enFalso2 == 0 && f.Name == name)
+                    if (descartar == 0 && f.Name == name)
                     {
                         archivo_address = f.Directory.ToString();
                     }
