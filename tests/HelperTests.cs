@@ -87,6 +87,7 @@ public class HelperTests
 			WaitUntil(() => File.Exists(Path.Combine(destino, "copia.txt")));
 			Assert.Equal("doc.txt", File.ReadAllText(Path.Combine(destino, "copia.txt")));
 			Assert.True(File.Exists(Path.Combine(carpeta, "doc.txt")));
+			WaitUntil(() => Xdo.Run("search --onlyvisible --name \"^Save As$\"") == string.Empty);
 			v.Run("click 700 252 right\npress Copy");
 			Xdo.Click("Save As", SaveCancel);
 			Thread.Sleep(2000);
