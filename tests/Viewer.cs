@@ -125,13 +125,9 @@ static class Xdo
 	// Waits for the window and clicks each point, given from its top left corner.
 	public static void Click(string titulo, params int[] puntos)
 	{
-		// A window that closes meanwhile (the last dialog) has no geometry: search again.
-		string[] geometria = new string[0];
-		for (int i = 0; i < 10 && geometria.Length < 3; i++) {
-			string[] ventanas = Run("search --sync --onlyvisible --name \"^" + titulo + "$\"").Split('\n');
-			Thread.Sleep(2000);
-			geometria = Run("getwindowgeometry --shell " + ventanas[0]).Split('\n');
-		}
+		string[] ventanas = Run("search --sync --onlyvisible --name \"^" + titulo + "$\"").Split('\n');
+		Thread.Sleep(2000);
+		string[] geometria = Run("getwindowgeometry --shell " + ventanas[0]).Split('\n');
 		int x = int.Parse(geometria[1].Substring(2));
 		int y = int.Parse(geometria[2].Substring(2));
 		for (int i = 0; i < puntos.Length; i += 2) {
